@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Routes an apparition request to the controller whose Name matches.
+/// </summary>
+public class ApparitionManager : MonoBehaviour
+{
+    [SerializeField]
+    private ApparitionController[] apparitions;
+
+    private static ApparitionManager instance;
+
+    public static ApparitionManager Instance
+    {
+        get
+        {
+            return instance;
+        }
+    }
+
+
+    void Awake()
+    {
+        // If there is an instance, and it's not me, delete myself.
+        if (instance != null)
+        {
+            Destroy(this);
+        }
+        instance = this;
+    }
+
+    public void ActiveApparition(string apparitionName, Sprite sp, float duration)
+    {
+        // Only the first controller with a matching name is triggered; an unknown name does
+        // nothing.
+        foreach (var appart in apparitions)
+        {
+            if (appart.Name == apparitionName)
+            {
+                appart.SetRequireActivation(sp, duration);
+                return;
+            }
+        }
+    }
+}
