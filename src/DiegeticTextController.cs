@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Floating text that fades in, bobs vertically, and fades out after displayDuration seconds; a
