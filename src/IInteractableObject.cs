@@ -41,6 +41,7 @@ public abstract class IInteractableObject : MonoBehaviour
         // Replaces any renderer set in the inspector with the one on this object, which may be
         // null.
         spRenderer = GetComponent<SpriteRenderer>();
+        savedScale = transform.localScale;
     }
 
     public virtual void Interact()
