@@ -137,7 +137,6 @@ public class JobTests
         Assert.Equal(0f, Play.Alpha("text_bed"));
 
         Play.SwitchBackAct1();
-        Assert.Contains("sprite lamp_normal", Play.Shown("lamp_bedroom"));
         Assert.True(ObjectiveManager.Instance.IsAllObjectiveCompleted);
         Play.Tap(400, 200);
         Assert.Contains("sprite lamp_altered", Play.Shown("lamp_bedroom"));
@@ -147,6 +146,7 @@ public class JobTests
         Assert.InRange(Play.Alpha("text_bed"), 0.05f, 0.3f);
 
         Play.Tap(400, 200);
+        Assert.Contains("sprite lamp_normal", Play.Shown("lamp_bedroom"));
         Play.Tap(150, 150);
         Assert.False(EyeController.Instance.IsEyeOpen);
     }
