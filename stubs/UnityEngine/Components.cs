@@ -66,10 +66,18 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
+        /// <summary>
+        /// The size in world units, with the object's scale.
+        /// </summary>
+        internal Vector3 ScaledSize
+        {
+            get { return new Vector3(size.x * transform.localScale.x, size.y * transform.localScale.y, 0f); }
+        }
+
         internal bool Holds(Vector2 p)
         {
             Vector3 c = transform.position;
-            return Math.Abs(p.x - c.x) <= size.x * transform.localScale.x / 2f && Math.Abs(p.y - c.y) <= size.y * transform.localScale.y / 2f;
+            return Math.Abs(p.x - c.x) <= ScaledSize.x / 2f && Math.Abs(p.y - c.y) <= ScaledSize.y / 2f;
         }
     }
 
