@@ -27,9 +27,9 @@ public class ActeEventManager : MonoBehaviour
         // If there is an instance, and it's not me, delete myself.
         if (instance != null)
         {
-            // Only this component is destroyed, and the assignment below still runs, so the newest
-            // instance always wins.
+            // Only this component is destroyed; the first instance keeps the slot.
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -66,6 +66,7 @@ public class ActeEventManager : MonoBehaviour
         for (int i = 0; i < this.acteEvents.Length; i++)
         {
             this.acteEvents[i].completed = false;
+            this.acteEvents[i].stoped = false;
         }
     }
 

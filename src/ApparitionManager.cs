@@ -25,6 +25,7 @@ public class ApparitionManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

@@ -28,6 +28,7 @@ public class AudioManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

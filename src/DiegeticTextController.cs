@@ -120,6 +120,7 @@ public class DiegeticTextController : MonoBehaviour
         {
             textMesh.alpha = targetAlpha;
             waitForHideImmediate = true;
+            waitForStartCoroutine = false;
         }
     }
 

@@ -24,6 +24,7 @@ public class DiegeticTextManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

@@ -31,8 +31,9 @@ public class EventManager : MonoBehaviour
         // If there is an instance, and it's not me, delete myself.
         if (instance != null)
         {
-            // Only this component is destroyed and the newer one still takes the instance slot.
+            // Only this component is destroyed; the first instance keeps the slot.
             Destroy(this);
+            return;
         }
         instance = this;
     }
@@ -42,7 +43,7 @@ public class EventManager : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        instance = null;
+        if (instance == this) instance = null;
     }
 
     // Update is called once per frame

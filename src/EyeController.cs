@@ -49,6 +49,7 @@ public class EyeController : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

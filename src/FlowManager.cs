@@ -105,6 +105,7 @@ public class FlowManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

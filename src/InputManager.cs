@@ -17,7 +17,7 @@ public class InputManager : MonoBehaviour
     void Awake()
     {
         if (instance != null) Destroy(this);
-        instance = this;
+        else instance = this;
 
         objState = TargetObjState.None;
     }

@@ -17,7 +17,7 @@ public class MenuManager : MonoBehaviour
     void Awake()
     {
         if (instance != null) Destroy(this);
-        instance = this;
+        else instance = this;
     }
 
     void Start()

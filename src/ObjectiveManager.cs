@@ -14,7 +14,7 @@ public class ObjectiveManager : MonoBehaviour
     void Awake()
     {
         if (instance != null) Destroy(this);
-        instance = this;
+        else instance = this;
     }
 
     void Start()

@@ -10,7 +10,7 @@ public class SpriteManager : MonoBehaviour
     void Awake()
     {
         if (instance != null) Destroy(this);
-        instance = this;
+        else instance = this;
     }
 
     public Sprite GetSprite(string name)

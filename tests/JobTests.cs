@@ -77,7 +77,16 @@ public class JobTests
     public void EachEventTypeDoesItsPartInArrayOrderForItsStateOnly()
     {
         Play.StartGame();
+        GameObject copies = new GameObject("copies");
+        copies.SetActive(false);
+        copies.AddComponent<EventManager>();
+        copies.AddComponent<ActeEventManager>();
+        copies.AddComponent<AudioManager>();
+        copies.AddComponent<SpriteManager>();
+        copies.AddComponent<ApparitionManager>();
+        copies.SetActive(true);
         AudioManager.Instance.StopSound("fridge_hum");
+        ActeEvent scream = Play.Event(ActeEvenType.Type_Audio, "scream", occurence: PlayType.Type_Loop, stopTarget: "lamp_bedroom");
         ActeEventManager.Instance.LoadActeEvent(new[]
         {
             Play.Event(ActeEvenType.Type_Audio, "door_creak", occurence: PlayType.Type_OneShot, duration: 1f),
@@ -86,7 +95,7 @@ public class JobTests
             Play.Event(ActeEvenType.Type_Visual, "lamp_flicker", "lamp_bedroom", "altered"),
             Play.Event(ActeEvenType.Type_Visual, "clock_cracked", "clock_bedroom", "normal"),
             Play.Event(ActeEvenType.Type_Visual, "ghost", "ghost", "apparition", duration: 2f),
-            Play.Event(ActeEvenType.Type_Audio, "scream", occurence: PlayType.Type_Loop, stopTarget: "lamp_bedroom"),
+            scream,
             Play.Event(ActeEvenType.Type_Close_Eyes),
             Play.Event(ActeEvenType.Type_Wait, duration: 1.5f),
             Play.Event(ActeEvenType.Type_Open_Eyes),
@@ -120,6 +129,12 @@ public class JobTests
         Assert.Contains("sprite clock_cracked", Play.Shown("clock_bedroom"));
         Assert.Contains("sprite window_open", Play.Shown("window_bedroom"));
         Assert.False(ActeEventManager.Instance.AllEventDone(FlowState.Flow_EndGame));
+
+        ActeEventManager.Instance.LoadActeEvent(new[] { scream });
+        ActeEventManager.Instance.StartEvents(FlowState.Flow_WaitForBed);
+        Assert.Contains("sound scream volume 1 loop", Engine.Show());
+        Play.Tap(400, 200);
+        Assert.DoesNotContain("scream", Engine.Show());
     }
 
     [Fact]
