@@ -12,7 +12,7 @@ public class RoomManager : MonoBehaviour
     /// <summary>
     /// Holds an index into rooms; 0 also serves as the fallback room.
     /// </summary>
-    private int bCurrentRoom = 0;
+    private int currentRoomIndex = 0;
 
     void Awake()
     {
@@ -48,26 +48,26 @@ public class RoomManager : MonoBehaviour
 
         // The leave event fires while the room is still active, before its objects get
         // ExitObjectRoom.
-        EventManager.Instance.LaunchEventLeaveRoom(rooms[bCurrentRoom].RoomName);
-        rooms[bCurrentRoom].gameObject.SetActive(false);
-        rooms[bCurrentRoom].ExitRoom();
-        bCurrentRoom = 0;
+        EventManager.Instance.LaunchEventLeaveRoom(rooms[currentRoomIndex].RoomName);
+        rooms[currentRoomIndex].gameObject.SetActive(false);
+        rooms[currentRoomIndex].ExitRoom();
+        currentRoomIndex = 0;
     }
 
     private void EnterRoom(string roomName)
     {
         // Make sure no room is visible when arriving
-        if (CurrentRoomValid() && rooms[bCurrentRoom].RoomName != roomName) LeaveRoom();
+        if (CurrentRoomValid() && rooms[currentRoomIndex].RoomName != roomName) LeaveRoom();
 
         // An unknown name resolves to room 0 instead of failing.
-        bCurrentRoom = FindRoomByName(roomName);
-        rooms[bCurrentRoom].gameObject.SetActive(true);
-        rooms[bCurrentRoom].EnterRoom();
+        currentRoomIndex = FindRoomByName(roomName);
+        rooms[currentRoomIndex].gameObject.SetActive(true);
+        rooms[currentRoomIndex].EnterRoom();
     }
 
     private bool CurrentRoomValid()
     {
-        return bCurrentRoom >= 0 && bCurrentRoom < rooms.Length;
+        return currentRoomIndex >= 0 && currentRoomIndex < rooms.Length;
     }
 
     private int FindRoomByName(string roomName)
