@@ -115,7 +115,7 @@ public class FlowManager : MonoBehaviour
     {
         // Acts are numbered from 1, so array access uses currentActe - 1.
         currentActe = 1;
-        EventManager.Instance.OnObjectiveCompleted += OnObjetiveCompleted;
+        EventManager.Instance.OnObjectiveCompleted += OnObjectiveCompleted;
         EventManager.Instance.OnCancelObjectiveCompleted += OnCancelObjectiveCompleted;
         EventManager.Instance.OnGoToBed += OnGoToBed;
         EventManager.Instance.OnEyesClosed += OnEyesClosed;
@@ -132,7 +132,7 @@ public class FlowManager : MonoBehaviour
     {
         if (EventManager.Instance)
         {
-            EventManager.Instance.OnObjectiveCompleted -= OnObjetiveCompleted;
+            EventManager.Instance.OnObjectiveCompleted -= OnObjectiveCompleted;
             EventManager.Instance.OnCancelObjectiveCompleted -= OnCancelObjectiveCompleted;
             EventManager.Instance.OnGoToBed -= OnGoToBed;
             EventManager.Instance.OnEyesClosed -= OnEyesClosed;
@@ -283,7 +283,7 @@ public class FlowManager : MonoBehaviour
     /// Objective events outside the matching state are ignored, so one arriving during waking up is
     /// lost.
     /// </summary>
-    void OnObjetiveCompleted()
+    void OnObjectiveCompleted()
     {
         if (flowState == FlowState.Flow_WaitObjectiveCompletion)
         {
