@@ -63,7 +63,6 @@ public class ObjectiveManager : MonoBehaviour
             return;
         }
 
-        if (objectiveList == null) return;
         for (int i = 0; i < objectiveList.Length; ++i)
         {
             // No break: entries sharing a name are all updated by one interaction.
