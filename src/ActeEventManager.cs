@@ -96,16 +96,14 @@ public class ActeEventManager : MonoBehaviour
             switch (currentEvent.type)
             {
                 case ActeEvenType.Type_Audio:
-                    string audioFile = currentEvent.file;
                     // A looping sound ignores duration, since it runs until something stops it.
                     bool audioloop = (currentEvent.occurence == PlayType.Type_Loop);
-                    float volume = currentEvent.volume;
                     float duration = -1.0f;
                     if (!audioloop && currentEvent.duration > 0.0f)
                     {
                         duration = currentEvent.duration;
                     }
-                    AudioManager.Instance.PlaySound(audioFile, audioloop, volume, duration);
+                    AudioManager.Instance.PlaySound(currentEvent.file, audioloop, currentEvent.volume, duration);
                     // Looping or untimed sounds count as done at once and do not block later
                     // events; only sounds with a positive duration hold the sequence for that
                     // long.
@@ -249,8 +247,7 @@ public class ActeEventManager : MonoBehaviour
         switch (acteEvent.type)
         {
             case ActeEvenType.Type_Audio:
-                string audioFile = acteEvent.file;
-                AudioManager.Instance.StopSound(audioFile);
+                AudioManager.Instance.StopSound(acteEvent.file);
                 break;
             case ActeEvenType.Type_Visual:
                 break;

@@ -31,7 +31,7 @@ public class InputManager : MonoBehaviour
         if (Input.touchCount > 0)
         {
             Touch touch = Input.GetTouch(0);
-            mousePos = (Vector3)touch.position;
+            mousePos = touch.position;
             bInputHappening = (touch.phase == TouchPhase.Ended);
         }
 
