@@ -34,11 +34,11 @@ public class ApparitionManager : MonoBehaviour
     {
         // Only the first controller with a matching name is triggered; an unknown name does
         // nothing.
-        foreach (var appart in apparitions)
+        foreach (var apparition in apparitions)
         {
-            if (appart.Name == apparitionName)
+            if (apparition.Name == apparitionName)
             {
-                appart.SetRequireActivation(sp, duration);
+                apparition.SetRequireActivation(sp, duration);
                 return;
             }
         }
